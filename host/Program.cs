@@ -46,6 +46,7 @@ while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
     {
         Engine.Key(KeyCode.Escape);
         Engine.Frame();
+        Engine.Frame();
     }
     else Console.WriteLine(Help);
 }

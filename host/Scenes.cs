@@ -1,6 +1,7 @@
-// Stands in for the engine's scene loading: builds the main menu, the level picker and the stages with
-// the objects and values that the scenes held. Art is a blank placeholder. Positions are world units:
-// the screen shows x from -17.8 to 17.8 and y from -10 to 10.
+// Stands in for the engine's scene loading and for the player's screen and touch: builds the main
+// menu, the level picker and the stages with the objects and values that their scene files held. Art
+// is a blank placeholder. Positions are world units: the screen shows x from -17.8 to 17.8 and y from
+// -10 to 10.
 using System.Linq;
 using UnityEngine;
 
@@ -190,7 +191,7 @@ public static class Scenes
         Obj("Score digits", 0, 4, panel, "PanelScorePlaceholder");
         Obj("High score digits", 0, 1, panel, "PanelHighscorePlaceholder");
         Obj("Creeps digits", -4, -2, panel, "PanelCreepsPlaceholder");
-        Obj("Bombs digits", 4, -2, panel, "PanelBombPlaceholder");
+        Obj("Bombs digits", 4, -3, panel, "PanelBombPlaceholder");
         Button("NEXT", -12.5f, -6, panel, "EndPanelNext");
         float x = -7.5f;
         foreach (var command in new[] { "REPLAY", "CONTINUE", "QUIT TO MAIN", "MAIN MENU", "SHOWLEADERBOARD" })

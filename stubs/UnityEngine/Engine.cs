@@ -42,6 +42,9 @@ public static class Engine
     static HashSet<(GameObject, GameObject)> touching = new();
     static readonly Dictionary<(Type, string), MethodInfo> methods = new();
     static readonly Stopwatch clock = Stopwatch.StartNew();
+    // Physics runs in Unity's fixed steps of 0.02 game seconds, as many as the frame covers.
+    const float FixedStep = 0.02f;
+    static float unstepped;
 
     public static void Press(float x, float y)
     {
@@ -102,14 +105,14 @@ public static class Engine
             }
         }
 
-        Physics(dt);
+        for (unstepped += dt; unstepped >= FixedStep; unstepped -= FixedStep) Physics(FixedStep);
         Mouse();
         foreach (var b in Behaviours())
             if (b.started) Send(b, "Update");
         foreach (var co in coroutines.ToArray())
         {
             if (co.behaviour.destroyed) coroutines.Remove(co);
-            else if (Runs(co.behaviour) && !Step(co.behaviour, "coroutine", () => co.routine.MoveNext())) coroutines.Remove(co);
+            else if (Runs(co.behaviour) && !Guard(co.behaviour, "coroutine", () => co.routine.MoveNext())) coroutines.Remove(co);
         }
         Gui.Clear();
         foreach (var b in Behaviours())
@@ -153,10 +156,10 @@ public static class Engine
         var id = (b.GetType(), name);
         if (!methods.TryGetValue(id, out var m))
             methods[id] = m = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (m != null) Step(b, name, () => m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }));
+        if (m != null) Guard(b, name, () => m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }));
     }
 
-    static bool Step(MonoBehaviour b, string name, Func<object> call)
+    static bool Guard(MonoBehaviour b, string name, Func<object> call)
     {
         try
         {
