@@ -81,7 +81,7 @@ public class LevelManagerBehaviour : MonoBehaviour
             foreach (var bubbleText in gameObject.GetComponentsInChildren<SceneNavigation>())
             {
 
-                if ((tempCurrentNumber > 0) && (tempCurrentNumber <= TotalLevels))
+                if ((tempCurrentNumber > 0) && (tempCurrentNumber <= TotalLevels) && IsLevelUnlocked(tempCurrentNumber + ""))
                 {
                     bubbleText.ButtonText = "LEVEL " + tempCurrentNumber;
                 }

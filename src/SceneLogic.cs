@@ -300,7 +300,7 @@ public class SceneLogic : MonoBehaviour
 
     void checkGameover()
     {
-        if (Level != "MENU")
+        if (Level != "MAIN MENU")
         {
             GameObject leftoverCandi = GameObject.FindGameObjectWithTag("Ammo");
 
@@ -331,7 +331,7 @@ public class SceneLogic : MonoBehaviour
 
     void win()
     {
-        if (Level != "MENU")
+        if (Level != "MAIN MENU")
         {
             // Leftover candy is worth 100 points each, e.g. 7 candy gives 700; negative candy
             // gives no bonus.
@@ -373,7 +373,7 @@ public class SceneLogic : MonoBehaviour
 
     void lose()
     {
-        if (Level != "MENU")
+        if (Level != "MAIN MENU")
         {
             GameOverState = "lose";
             IsGameOver = true;
