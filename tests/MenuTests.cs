@@ -75,21 +75,17 @@ public class MenuTests : Play
         Assert.Equal(0, AudioListener.volume);
         Load("Main Menu");
         Assert.Equal(100, PlayerPrefs.GetInt("Sound"));
-        Load("Stage 2");
-        Assert.Equal(1, AudioListener.volume);
 
-        Load("Main Menu");
-        Tap("Sound");
-        Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
-        Assert.Equal("NoSound", Find("Sound").GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Equal(0, AudioListener.volume);
-        Load("Stage 2");
-        Assert.Equal(0, AudioListener.volume);
-        Load("Main Menu");
-        Tap("Sound");
-        Assert.Equal(100, PlayerPrefs.GetInt("Sound"));
-        Assert.Equal("Sound", Find("Sound").GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Equal(1, AudioListener.volume);
+        foreach (var (sound, sprite) in new[] { (0, "NoSound"), (100, "Sound") })
+        {
+            Load("Main Menu");
+            Tap("Sound");
+            Assert.Equal(sound, PlayerPrefs.GetInt("Sound"));
+            Assert.Equal(sprite, Find("Sound").GetComponent<SpriteRenderer>().sprite.name);
+            Assert.Equal(sound / 100, AudioListener.volume);
+            Load("Stage 2");
+            Assert.Equal(sound / 100, AudioListener.volume);
+        }
     }
 
     [Fact]
