@@ -14,7 +14,6 @@ public struct Vector2
     }
 
     public static float Distance(Vector2 a, Vector2 b) => (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
     public static implicit operator Vector3(Vector2 v) => new(v.x, v.y);
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
 }
