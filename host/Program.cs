@@ -3,12 +3,14 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
 
 const string Help = "Commands: wait S | click X Y | drag X1 Y1 X2 Y2 | key escape | show | quit (X and Y: screen pixels from the bottom-left)";
 
+PlayerPrefs.file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");
 Scenes.Register();
 Application.LoadLevel("Main Menu");
 Engine.Frame();
@@ -24,6 +26,7 @@ while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
     else if (words[0] == "wait" && n.Length == 1 && n[0] >= 0) Run(n[0]);
     else if (words[0] == "click" && n.Length == 2 && !n.Any(float.IsNaN))
     {
+        Run(0.1); // a finger takes about this long between touches
         Engine.Press(n[0], n[1]);
         Engine.Frame();
         Engine.Release(n[0], n[1]);
@@ -31,6 +34,7 @@ while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
     }
     else if (words[0] == "drag" && n.Length == 4 && !n.Any(float.IsNaN))
     {
+        Run(0.1);
         Engine.Press(n[0], n[1]);
         Engine.Frame();
         for (int i = 1; i <= 10; i++)

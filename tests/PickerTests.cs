@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -42,5 +43,28 @@ public class PickerTests : Play
         Assert.Equal("Lock", Shown(2));
         Tap("Bubble 2");
         Assert.Equal("Level Picker", Engine.Scene);
+    }
+
+    [Fact]
+    public void AWonLevelAndTheGreetingLastToTheNextRun()
+    {
+        PlayerPrefs.file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        try
+        {
+            Load("Main Menu");
+            Win(1);
+            PlayerPrefs.kept = null; // a new run has only the file
+            Load("Main Menu");
+            Engine.Frame();
+            Assert.DoesNotContain(Engine.Gui, g => g.text == "Hi!");
+            Load("Level Picker");
+            Assert.Equal("2", Shown(2));
+        }
+        finally
+        {
+            File.Delete(PlayerPrefs.file);
+            PlayerPrefs.file = null;
+            PlayerPrefs.kept = null;
+        }
     }
 }

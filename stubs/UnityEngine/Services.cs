@@ -2,7 +2,9 @@
 // the immediate-mode GUI and the social platform. Nothing here reaches a device or a network.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -43,16 +45,34 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => Engine.key == key;
     }
 
-    // In memory for the run.
+    // In memory for the run; a file the host names keeps them from one run to the next, as the player
+    // keeps them on disk.
     public static class PlayerPrefs
     {
-        internal static readonly SortedDictionary<string, object> values = new();
+        public static string file;
+        internal static SortedDictionary<string, object> kept;
+        internal static SortedDictionary<string, object> values => kept ??= Read();
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static void SetInt(string key, int value) => values[key] = value;
+        public static void SetInt(string key, int value) => Set(key, value);
         public static string GetString(string key) => values.TryGetValue(key, out var v) && v is string s ? s : "";
-        public static void SetString(string key, string value) => values[key] = value;
+        public static void SetString(string key, string value) => Set(key, value);
+
+        static void Set(string key, object value)
+        {
+            values[key] = value;
+            if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(values));
+        }
+
+        static SortedDictionary<string, object> Read()
+        {
+            var read = new SortedDictionary<string, object>();
+            if (file == null || !File.Exists(file)) return read;
+            foreach (var p in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file)))
+                read[p.Key] = p.Value.ValueKind == JsonValueKind.Number ? p.Value.GetInt32() : p.Value.GetString();
+            return read;
+        }
     }
 
     public static class Time
