@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's static services: application, screen, input, storage, time, sound,
-// the immediate-mode GUI and the social platform. Nothing here reaches a device or a network.
+// the immediate-mode GUI and the social platform. Nothing here reaches a device or a network; storage
+// touches the disk only in the file that the host names.
 using System;
 using System.Collections.Generic;
 using System.IO;
