@@ -127,19 +127,17 @@ public static class Scenes
     static void LevelPicker()
     {
         var manager = Obj("LevelManager", tag: "LevelManager");
+        manager.AddComponent<LevelManagerBehaviour>().TotalLevels = 24;
         var digits = Digits();
         var locked = Engine.Prefab(Art("Lock"));
-        // The bubbles' components come first, so their Start finds the manager before it fills them.
         for (int i = 0; i < 6; i++)
         {
             var bubble = Art("Bubble " + (i + 1), -10 + 10 * (i % 3), i < 3 ? 3 : -3, manager, radius: 1.5f);
             bubble.AddComponent<SceneNavigation>();
             var text = bubble.AddComponent<LevelBubbleText>();
-            text.Number = i + 1 + "";
             text.Nums = digits;
             text.Lock = locked;
         }
-        manager.AddComponent<LevelManagerBehaviour>().TotalLevels = 24;
         Art("LEFT", -15, 0, radius: 1).AddComponent<LevelPickerNavigation>().Direction = "LEFT";
         Art("RIGHT", 15, 0, radius: 1).AddComponent<LevelPickerNavigation>().Direction = "RIGHT";
         Handler("Main Menu", null);

@@ -47,7 +47,7 @@ public class ButtonHandler : MonoBehaviour {
 					Scene.AddPopup();
 				}else{
 					Scene.Unpause();
-					Application.LoadLevel("MAIN MENU");
+					Application.LoadLevel("Main Menu");
 				}
 			}else{
 				// "QUIT" is a marker value, not a scene name, and shows the exit ad instead.

@@ -17,11 +17,10 @@ public class EnemyBehaviour : MonoBehaviour {
 	void Update () {
         // Viewport y below 0 means the enemy has dropped past the bottom edge.
         double posy = Camera.main.WorldToViewportPoint(transform.position).y;
-        if (posy < 0)
+        if (posy < 0 && !Scene.IsGameOver)
         {
             Explode("fell");
         }
-        // This can run in the same frame as a fall, so Explode may be called twice.
         if (Scene.IsGameOver)
         {
             Explode("cleanup");

@@ -13,11 +13,14 @@ public class LevelBubbleText : MonoBehaviour {
     [HideInInspector]
     public List<GameObject> InstantiatedNumbers;
     private LevelManagerBehaviour LevelManager;
-    // Use this for initialization
-    void Start()
+    // Use this for initialization. Awake comes before the manager's Start gives the bubble its number.
+    void Awake()
     {
         LevelManager = GameObject.FindGameObjectWithTag("LevelManager").GetComponent<LevelManagerBehaviour>();
-        CreateText();
+        if (!string.IsNullOrEmpty(Number))
+        {
+            CreateText();
+        }
     }
 
     /// <summary>

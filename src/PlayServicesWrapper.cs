@@ -17,6 +17,7 @@ public class PlayServicesWrapper : MonoBehaviour
             GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
             // Activate makes Play Games the Social platform, so later Social calls go through it.
             GooglePlayGames.PlayGamesPlatform.Activate();
+            Initiated = true;
         }
     }
 

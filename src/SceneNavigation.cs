@@ -84,12 +84,12 @@ public class SceneNavigation : MonoBehaviour {
 
             case "NEXT":
                 Scene.RemovePopup();
-                Application.LoadLevel("Stage " + (int.Parse(Scene.Level)+1));
+                gotoNextlevel();
                 break;
 
             case "QUIT TO MAIN":
                 Scene.RemovePopup();
-                Application.LoadLevel("MAIN MENU");
+                Application.LoadLevel("Main Menu");
                 break;
 
 

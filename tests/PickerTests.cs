@@ -15,6 +15,7 @@ public class PickerTests : Play
     {
         PlayerPrefs.SetString("unlockLevel", "10");
         Load("Level Picker");
+        Assert.DoesNotContain("Error", Said);
         Assert.Equal(Enumerable.Range(1, 6).Select(i => "LEVEL " + i), Labels);
         Assert.Equal("6", Shown(6));
 

@@ -32,6 +32,7 @@ public abstract class Play : IDisposable
         typeof(AdTracker).GetField("adHasBeenShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         ((Stopwatch)typeof(AdTracker).GetField("timer", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Reset();
         PlayServicesWrapper.PlayServicesPromptAuthentication = true;
+        PlayServicesWrapper.Initiated = false;
         Console.SetOut(said);
     }
 

@@ -116,6 +116,7 @@ public class StageTests : Play
     [InlineData(5, "NEXT", "Stage 6")]
     [InlineData(5, "CONTINUE", "Stage 6")]
     [InlineData(24, "CONTINUE", "Main Menu")]
+    [InlineData(24, "NEXT", "Main Menu")]
     [InlineData(5, "QUIT TO MAIN", "Main Menu")]
     [InlineData(5, "MAIN MENU", "Main Menu")]
     public void AnEndPanelButtonLoadsItsScene(int level, string button, string scene)
