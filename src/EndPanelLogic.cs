@@ -22,8 +22,8 @@ public class EndPanelLogic : MonoBehaviour {
         }
         else
         {
-            var loseHeading = GameObject.FindGameObjectWithTag("EndPanelNext");
-            loseHeading.SetActive(false);
+            var nextButton = GameObject.FindGameObjectWithTag("EndPanelNext");
+            nextButton.SetActive(false);
             var winHeading = GameObject.FindGameObjectWithTag("WinHeading");
             winHeading.SetActive(false);
             var panelScore = GameObject.FindGameObjectWithTag("PanelScore");

@@ -10,9 +10,9 @@ public class LeaderboardBehaviour : MonoBehaviour {
         try
         {
             var table = ConvertLevelToLeaderBoard(level);
-            Social.ReportScore(score, table, (bool success1) =>
+            Social.ReportScore(score, table, (bool result) =>
             {
-                success = success1;
+                success = result;
             });
         }
         catch

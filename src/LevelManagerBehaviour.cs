@@ -38,15 +38,15 @@ public class LevelManagerBehaviour : MonoBehaviour
 
             // Labels are matched to bubbles by position, so each bubble needs exactly one
             // SceneNavigation and no other child may carry one.
-            foreach (var bubbleText in gameObject.GetComponentsInChildren<SceneNavigation>())
+            foreach (var bubbleButton in gameObject.GetComponentsInChildren<SceneNavigation>())
             {
                 if ((tempCurrentNumber > 0) && (tempCurrentNumber <= TotalLevels) && IsLevelUnlocked(tempCurrentNumber + ""))
                 {
-                    bubbleText.ButtonText = "LEVEL " + tempCurrentNumber;
+                    bubbleButton.ButtonText = "LEVEL " + tempCurrentNumber;
                 }
                 else
                 {
-                    bubbleText.ButtonText = string.Empty;
+                    bubbleButton.ButtonText = string.Empty;
                 }
                 tempCurrentNumber++;
             }
@@ -58,13 +58,13 @@ public class LevelManagerBehaviour : MonoBehaviour
     /// </summary>
     public void GotoPreviousRange()
     {
-        var temp = gameObject.GetComponentsInChildren<LevelBubbleText>();
+        var bubbleTexts = gameObject.GetComponentsInChildren<LevelBubbleText>();
         // Runs only when an earlier page exists; at 7 with six bubbles, 7 - 7 = 0 blocks it.
-        if ((currentNumber - (temp.Length + 1)) > 0)
+        if ((currentNumber - (bubbleTexts.Length + 1)) > 0)
         {
-            currentNumber = currentNumber - (temp.Length * 2);
+            currentNumber = currentNumber - (bubbleTexts.Length * 2);
             var tempCurrentNumber = currentNumber;
-            foreach (var bubbleText in temp)
+            foreach (var bubbleText in bubbleTexts)
             {
                 if ((currentNumber > 0) && (currentNumber <= TotalLevels))
                 {
@@ -78,16 +78,16 @@ public class LevelManagerBehaviour : MonoBehaviour
                 }
                 currentNumber++;
             }
-            foreach (var bubbleText in gameObject.GetComponentsInChildren<SceneNavigation>())
+            foreach (var bubbleButton in gameObject.GetComponentsInChildren<SceneNavigation>())
             {
 
                 if ((tempCurrentNumber > 0) && (tempCurrentNumber <= TotalLevels) && IsLevelUnlocked(tempCurrentNumber + ""))
                 {
-                    bubbleText.ButtonText = "LEVEL " + tempCurrentNumber;
+                    bubbleButton.ButtonText = "LEVEL " + tempCurrentNumber;
                 }
                 else
                 {
-                    bubbleText.ButtonText = string.Empty;
+                    bubbleButton.ButtonText = string.Empty;
                 }
                 tempCurrentNumber++;
             }
@@ -103,9 +103,9 @@ public class LevelManagerBehaviour : MonoBehaviour
         if (PlayerPrefs.HasKey("unlockLevel"))
         {
             var currentLevel = PlayerPrefs.GetString("unlockLevel");
-            var cl = int.Parse(currentLevel);
-            var l = int.Parse(level);
-            if ((cl + 1) >= l)
+            var savedLevel = int.Parse(currentLevel);
+            var levelNumber = int.Parse(level);
+            if ((savedLevel + 1) >= levelNumber)
             {
                 return true;
             }
