@@ -13,7 +13,7 @@ public class BackgroundManager : MonoBehaviour {
 		int which = Random.Range(0, Backgrounds.Length);
 
 		// Placed at the centre of the camera view.
-		GameObject go = Instantiate(Backgrounds[which], pos, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+		Instantiate(Backgrounds[which], pos, Quaternion.Euler(new Vector3(0, 0, 0)));
 		if (BackgroundEffects[which] != null){
 			Instantiate(BackgroundEffects[which]);
 		}

@@ -59,13 +59,12 @@ public class CannonBehaviour : MonoBehaviour {
 
     void OnMouseUp()
     {
-        bool didDrag = true;
         if (!Scene.IsPaused)
         {
             arrow.renderer.enabled = false;
             // A shot needs a press that began on this collider, candy left and a running game;
             // otherwise the release only moves the crosshair.
-            if ((dragging == didDrag) && Scene.HasCandyLeft() && !Scene.IsGameOver)
+            if (dragging && Scene.HasCandyLeft() && !Scene.IsGameOver)
             {
                 // Any ammo prefab may be chosen, so Ammo must not be empty.
                 int rand = UnityEngine.Random.Range(0, Ammo.Length);

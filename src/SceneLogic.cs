@@ -314,7 +314,7 @@ public class SceneLogic : MonoBehaviour
 
     void showEnd()
     {
-        if (EndBoard != null & EndBoard != null)
+        if (EndBoard != null)
         {
             Destroy(candytext);
             Destroy(scoreText);
