@@ -45,7 +45,7 @@ public class CannonBehaviour : MonoBehaviour {
         // Full-drag speed is MaxDistance * VelocityRatio = mp² / 15, which does not depend on
         // screen width. With mp = 20 on 1000 px, the ratio is 200 / 1500 ≈ 0.133 and a full drag
         // gives about 26.7.
-        VelocityRatio = ((mp)*10) / ((Screen.width) * 1.5f);
+        VelocityRatio = (mp * 10) / (Screen.width * 1.5f);
 	}
 	
     void OnMouseDown()

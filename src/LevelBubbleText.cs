@@ -36,7 +36,7 @@ public class LevelBubbleText : MonoBehaviour {
             {
                 // Shifts multi-digit numbers left by 0.4 per digit at 1.35 spacing. For "12" the
                 // digits land at x-0.8 and x+0.55.
-                totalSize = (float)((Number.Length * 0.4));
+                totalSize = (float)(Number.Length * 0.4);
             }
             foreach (char n in Number.Trim())
             {
@@ -45,7 +45,7 @@ public class LevelBubbleText : MonoBehaviour {
                 {
                     gameObject.renderer.enabled = true;
                     var newPos = transform.position;
-                    float thisNumPos = (float)((pos) * 1.35);
+                    float thisNumPos = (float)(pos * 1.35);
                     newPos.x = newPos.x - totalSize + thisNumPos;
                     GameObject tempText = Instantiate(Nums[num], newPos, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
                     InstantiatedNumbers.Add(tempText);

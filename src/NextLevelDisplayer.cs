@@ -41,7 +41,7 @@ public class NextLevelDisplayer : MonoBehaviour {
             var scene = GameObject.FindGameObjectWithTag("SceneLogic").GetComponent<SceneLogic>();
             // Level must be numeric; the next scene is named "Stage " plus the level number, and
             // any exception leaves the current scene in place.
-            var level = (int.Parse(scene.Level) + 1);
+            var level = int.Parse(scene.Level) + 1;
             Application.LoadLevel("Stage " + level);
         }
         catch

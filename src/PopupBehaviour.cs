@@ -25,7 +25,7 @@ public class PopupBehaviour : MonoBehaviour
             {
                 // All rects are percentages of the screen, e.g. width(30) on a 1280-wide screen is
                 // 384 pixels.
-                this.window = new Rect((width(30)), height(20), width(40), height(25));
+                this.window = new Rect(width(30), height(20), width(40), height(25));
                 PlayerPrefs.SetInt("New", 1);
             }            
             else render = false; 
@@ -33,12 +33,12 @@ public class PopupBehaviour : MonoBehaviour
 
         if (popupMessage == "CandyBomb")
         {
-            this.window = new Rect((width(30)), height(20), width(52), height(45));
+            this.window = new Rect(width(30), height(20), width(52), height(45));
         }
 
         if (popupMessage == "GeneralHelp")
         {
-            this.window = new Rect((width(20)), height(10), width(60), height(75));
+            this.window = new Rect(width(20), height(10), width(60), height(75));
         }
 
         textStyle = new GUIStyle();
@@ -94,7 +94,7 @@ public class PopupBehaviour : MonoBehaviour
         if (popupMessage == "NewPlayer")
         {
             // Button rects inside WindowFunction are relative to the window, not the screen.
-            if (GUI.Button(new Rect((width(25)), height(15), width(10), height(8)), "No thanks", ButtonStyle))
+            if (GUI.Button(new Rect(width(25), height(15), width(10), height(8)), "No thanks", ButtonStyle))
             {
                 render = false;
                 Time.timeScale = 1;
@@ -103,7 +103,7 @@ public class PopupBehaviour : MonoBehaviour
                 Destroy (this.gameObject);
             }
 
-            if (GUI.Button(new Rect((width(5)), height(15), width(10), height(8)), "Yes", ButtonStyle))
+            if (GUI.Button(new Rect(width(5), height(15), width(10), height(8)), "Yes", ButtonStyle))
             {
                 render = false;
                 Time.timeScale = 1;
@@ -120,7 +120,7 @@ public class PopupBehaviour : MonoBehaviour
 
         if (popupMessage == "CandyBomb")
         {
-            if (GUI.Button(new Rect((width(20)), height(32.5f), width(10), height(8)), "Got it!", ButtonStyle))
+            if (GUI.Button(new Rect(width(20), height(32.5f), width(10), height(8)), "Got it!", ButtonStyle))
             {
                 render = false;
                 Time.timeScale = 1;
@@ -168,7 +168,7 @@ public class PopupBehaviour : MonoBehaviour
             GUI.DrawTexture(new Rect(width(25), height(50), width(5), width(5)), Images[1]);
             GUI.DrawTexture(new Rect(width(40), height(47.5f), width(7.5f), width(7.5f)), Images[2]);
 
-            if (GUI.Button(new Rect((width(25)), height(62.5f), width(10), height(8)), "Got it!", ButtonStyle))
+            if (GUI.Button(new Rect(width(25), height(62.5f), width(10), height(8)), "Got it!", ButtonStyle))
             {
                 render = false;
                 Time.timeScale = 1;

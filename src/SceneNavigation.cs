@@ -79,7 +79,7 @@ public class SceneNavigation : MonoBehaviour {
                 Scene.RemovePopup();
                 // RemovePopup is called first so timeScale and audio are restored before the scene
                 // reloads.
-                Application.LoadLevel("Stage " + (Scene.Level));                    
+                Application.LoadLevel("Stage " + Scene.Level);                    
                 break;
 
             case "NEXT":
